@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ControllerJailPrefab : MonoBehaviour
+{
+    [SerializeField] SpriteRenderer m_SpriteRenderer;
+    [SerializeField] Sprite[] m_Sprites;
+
+    public void ChangeSprite(int _Sprite)
+    {
+        // The index must be within m_Sprites.
+        m_SpriteRenderer.sprite = m_Sprites[_Sprite];
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public static class TJApp
+{
+    public static string channel
+    {
+        get
+        {
+            return TJ.APP.Api.channel;
+        }
+    }
+
+    public static void Quit()
+    {
+        TJ.APP.Api.Quit();
+    }
+
+    public static void ShowToast(string msg)
+    {
+        var rp = Application.platform;
+        switch (rp)
+        {
+            case RuntimePlatform.Android:
+                using (var clazz = new AndroidJavaClass("tj.tools.unity.AppHelper"))
+                {
+                    clazz.CallStatic("ShowToast", msg);
+                }
+                break;
+            default:
+                Debug.Log("ShowToast = " + msg);
+                break;
+        }
+    }
+}
