@@ -140,6 +140,11 @@ public class AdManager : MonoBehaviour
 
     public void EnableCommentPanel()
     {
+        commentTime = PlayerPrefs.GetString("CommentTime", commentTime);
+        if (IsCanComment())
+        {
+            UIManager.ins.GetPanel<CommitPanel>().OnEnter();
+        }
     }
 
     ///// <summary>

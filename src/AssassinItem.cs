@@ -45,6 +45,6 @@ public class AssassinItem : MonoBehaviour
         {
             info = "???";
         }
-        UIManager.ins.GetPanel<TaskPanel>().ShowInfo(info);
+        UIManager.ins.GetPanel<AssassinListPanel>().ShowInfo(info);
     }
 }

@@ -51,6 +51,10 @@ public class AssassinListPanel : BasePanel
     {
         OnExit();
     }
+    private void Start()
+    {
+        Init();
+    }
     private void Init()
     {
          int count = 0;

@@ -99,6 +99,7 @@ public class GameManager : MonoBehaviour
 
     public void Awake()
     {
+        PlayerDateInit();
     }
     public void PlayerDateInit()
     {
@@ -107,16 +108,16 @@ public class GameManager : MonoBehaviour
         string str = string.Empty;
         // Talent data lives in a file. A missing or empty file is replaced with default data,
         // which is written out at once.
-        if (File.Exists(Application.persistentDataPath + "\\talentData.txt")) {
+        if (File.Exists(Application.persistentDataPath + MainGamePanel.saveFileURL)) {
 
-            str = UnityTools.ReadFile(Application.persistentDataPath + "\\talentData.txt");
+            str = UnityTools.ReadFile(Application.persistentDataPath + MainGamePanel.saveFileURL);
             Debug.Log("数据路径"+Application.persistentDataPath);
         }
-        Debug.Log(Application.persistentDataPath + "\\talentData.txt");
+        Debug.Log(Application.persistentDataPath + MainGamePanel.saveFileURL);
         if (string.IsNullOrEmpty(str))
         {
             talentData = new TalentSystemData();
-            UnityTools.SaveFile(JsonConvert.SerializeObject(talentData), Application.persistentDataPath + "\\talentData.txt");
+            UnityTools.SaveFile(JsonConvert.SerializeObject(talentData), Application.persistentDataPath + MainGamePanel.saveFileURL);
 
         }
         else

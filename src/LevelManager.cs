@@ -314,7 +314,7 @@ public class LevelManager : MonoBehaviour {
     private void OnKingDiscoverStatusChange(bool _IsDiscover) {
         if (_IsDiscover) {
             switch (g_CurrentOperationMode) {
-                case OperationMode.Defense:
+                case OperationMode.Attack:
                     if (m_PointerIsDown) {
                         KillerController.Instance.OnNonSafeKingDiscoverFunction();
                     }

@@ -665,7 +665,7 @@ public class MainGamePanel : BasePanel
     /// <summary>
     /// The backslash is part of the path and gets added straight onto persistentDataPath.
     /// </summary>
-    const string saveFileURL = @"\GameManager.talentData.txt";//天赋面板存档路径
+    public const string saveFileURL = @"\GameManager.talentData.txt";//天赋面板存档路径
     /// <summary>
     /// 存档天赋系统信息
     /// </summary>

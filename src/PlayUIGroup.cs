@@ -23,6 +23,7 @@ public class PlayUIGroup : MonoBehaviour {
 
     private void Awake() {
         Instance = this;
+        redeemType = System.Array.ConvertAll(PlayerPrefs.GetString("REDEEM", "npc").ToCharArray(), c => c.ToString());
     }
 
     public void OnPlayButtonDown() {

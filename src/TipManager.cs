@@ -15,15 +15,19 @@ public class TipManager : MonoBehaviour
         ins = this;
     }
     /// <summary>
-    /// Does nothing, so UIManager.ShowTips currently shows nothing.
+    /// Shows the text on a pooled tip that rises, then hides for reuse.
     /// </summary>
     public void ShowText(string text)
     {
+        GameObject tipObj = GetTipsGo();
+        tipObj.GetComponent<Text>().text = text;
+        tipObj.transform.localPosition = Vector3.zero;
+        tipObj.SetActive(true);
+        tipObj.transform.DOLocalMoveY(500, 1).OnComplete(() => { tipObj.SetActive(false); });
     }
     List<GameObject> tips = new List<GameObject>();
     /// <summary>
-    /// Returns the first inactive pooled tip. The new instance it creates is never added to tips
-    /// and is not returned.
+    /// Returns the first inactive pooled tip, or a new one added to the pool.
     /// </summary>
     private GameObject GetTipsGo()
     {
@@ -36,6 +40,7 @@ public class TipManager : MonoBehaviour
         }
         GameObject newTipGo = Instantiate(tipManeger);
         newTipGo.transform.SetParent(transform, false);
-        return null;
+        tips.Add(newTipGo);
+        return newTipGo;
     }
 }
