@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using VELMENEX;
 
 public class AchieveShow : BasePanel
 {
@@ -57,16 +56,16 @@ public class AchieveShow : BasePanel
     }
     public void Reward(int num)
     {
-        VELMENEX.ADS.Param param = new VELMENEX.ADS.Param();
-        param.cbi.Add(VELMENEX.EventType.Reward, () =>
+        TJAds.Param param = new TJAds.Param();
+        param.cbi.Add(TJ.EventType.Reward, () =>
         {
             // Only runs if the ad reports a reward, after the panel has already closed.
             GameManager.playerData.cashMoney += 10000 * ((decimal)num - 1);
         });
-        param.cbi.Add(VELMENEX.EventType.NoAds, () =>
+        param.cbi.Add(TJ.EventType.NoAds, () =>
         {
             Debug.Log("没有广告");
         });
-        VELMENEX.ADS.Api.ShowReward(param);
+        TJAds.ShowReward(param);
     }
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using VELMENEX.APP;
-using VELMENEX.DevKit;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine.UI;
@@ -67,7 +65,7 @@ public class AdManager : MonoBehaviour
     private static bool HasSelfAD()
     {
         // Channel "233" counts as having its own ads whatever adOpen says.
-        if(Api.channel=="233")
+        if(TJApp.channel=="233")
         {
             return true;
         }
@@ -79,18 +77,18 @@ public class AdManager : MonoBehaviour
     {
         var p = new TJAds.Param();
         // Extra ads are requested on every channel except "4399".
-        p.extraAd = !Api.channel.Equals("4399");
+        p.extraAd = !TJApp.channel.Equals("4399");
         Debug.Log("p.extraAd"+p.extraAd);
-        p.cbi.Add(VELMENEX.DevKit.EventType.发放奖励, () =>
+        p.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
         {
             // The reward runs only on the grant event; close, no-fill and no-reward give nothing.
             if (action != null) action();
         });
-        p.cbi.Add(VELMENEX.DevKit.EventType.关闭, () =>
+        p.cbi.Add(TJ.DevKit.EventType.关闭, () =>
         {
         });
-        p.cbi.Add(VELMENEX.DevKit.EventType.没有广告, () => TJApp.ShowToast("暂无广告"));
-        p.cbi.Add(VELMENEX.DevKit.EventType.不发奖励, () => { });
+        p.cbi.Add(TJ.DevKit.EventType.没有广告, () => TJApp.ShowToast("暂无广告"));
+        p.cbi.Add(TJ.DevKit.EventType.不发奖励, () => { });
         TJAds.ShowReward(p);
     }
 
@@ -122,7 +120,7 @@ public class AdManager : MonoBehaviour
 
     void Show_Banner()
     {
-        TJAds.ShowBanner(new TJAds.Param { place = TJAds.Place.结算 });
+        TJAds.ShowBanner();
     }
 
     public static void Event(string id, string dic = "", string value = "")

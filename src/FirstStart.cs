@@ -1,4 +1,4 @@
-using VELMENEX.APP;
+using TJ.APP;
 using UnityEngine;
 using UnityEngine.UI;
 
