@@ -127,13 +127,6 @@ public class ADPanel : BasePanel
         {
             case RewardType.GoToKill70:
             case RewardType.GoToKill:
-                // Entering the palace through the passage arms achievement 1005 (另辟蹊径), as
-                // MarketTipPanel.GoToMiDao does; it is never overwritten once set.
-                if (PlayerPrefs.GetInt("Achievement" + 1005, 0) == 0)
-                {
-                    PlayerPrefs.SetInt("Achievement" + 1005, -1);
-                }
-                AdManager.Event("ad_cheat", "", "");
                 GoToKill();
                 break;
             case RewardType.GetCoin:
@@ -141,7 +134,6 @@ public class ADPanel : BasePanel
                 GameManager.playerData.adCount++;
                 UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney();
                 UIManager.ins.GetPanel<MainGamePanel>().UpdateOther();
-                AdManager.Event("ad_moneyAdd", "", "");
                 break;
             case RewardType.UpReputation:
                 GameManager.playerData.reputation += 20;
