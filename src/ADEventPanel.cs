@@ -31,10 +31,6 @@ public class ADEventPanel : BasePanel
         transform.SetAsLastSibling();
     }
 
-    public override void OnExit()
-    {
-        OnEnd(null);
-    }
 
     public void SetInfo(adEventData adEvent)
     {

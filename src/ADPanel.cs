@@ -51,10 +51,6 @@ public class ADPanel : BasePanel
         OnStart();
         transform.SetAsLastSibling();
     }
-    public override void OnExit()
-    {
-        OnEnd(null);
-    }
 
     /// <summary>
     /// Picks the offer and writes its text; OnEnter then shows it.

@@ -28,10 +28,6 @@ public class BuyMarketPanel : BasePanel
         descText.text = string.Format("观看广告，仓库容量+{0}\n({1} → {2})", addCount, GameManager.playerData.maxMarketCount, GameManager.playerData.maxMarketCount + addCount);
     }
 
-    public override void OnExit()
-    {
-        OnEnd(null);
-    }
 
     /// <summary>
     /// 接受: the storage grows and the panel closes only when the reward ad completes.

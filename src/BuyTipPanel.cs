@@ -57,14 +57,6 @@ public class BuyTipPanel : BasePanel
     {
         OnExit();
     }
-    public override void OnEnter()
-    {
-        OnStart();
-    }
-    public override void OnExit()
-    {
-        OnEnd(null);
-    }
     /// <summary>
     /// 更新信息. The most that can be bought is what the cash pays for, capped by the storage left;
     /// the slider starts at that maximum.

@@ -58,24 +58,7 @@ public class SoundControl : MonoBehaviour
     /// </summary>
     public void PlaySoundBG(string name, float volume)
     {
-        if (!SoundOpen)
-        {
-            return;
-        }
-        AudioClip clip = Resources.Load<AudioClip>("Sound/" + name);
-        if (clip == null)
-        {
-            Debug.LogWarning("没有找到声音 Sound/" + name);
-            return;
-        }
-        if (bgSource == null)
-        {
-            bgSource = gameObject.AddComponent<AudioSource>();
-        }
-        bgSource.clip = clip;
-        bgSource.loop = true;
-        bgSource.volume = volume;
-        bgSource.Play();
+        Play(ref bgSource, name, volume, true);
     }
 
     public void StopBG()
@@ -91,6 +74,11 @@ public class SoundControl : MonoBehaviour
     /// </summary>
     public void PlaySoundUI(string name, float volume)
     {
+        Play(ref uiSource, name, volume, false);
+    }
+
+    void Play(ref AudioSource source, string name, float volume, bool loop)
+    {
         if (!SoundOpen)
         {
             return;
@@ -101,13 +89,13 @@ public class SoundControl : MonoBehaviour
             Debug.LogWarning("没有找到声音 Sound/" + name);
             return;
         }
-        if (uiSource == null)
+        if (source == null)
         {
-            uiSource = gameObject.AddComponent<AudioSource>();
+            source = gameObject.AddComponent<AudioSource>();
         }
-        uiSource.clip = clip;
-        uiSource.loop = false;
-        uiSource.volume = volume;
-        uiSource.Play();
+        source.clip = clip;
+        source.loop = loop;
+        source.volume = volume;
+        source.Play();
     }
 }
