@@ -99,19 +99,14 @@ public class PlayerData
 
     /// <summary>
     /// Sells up to num of the item at this year's market price, removes the holding once it is
-    /// empty, then refreshes the goods list of MainGamePanel. Goods the market does not list this
-    /// year cannot be sold.
+    /// empty, then refreshes the goods list of MainGamePanel. OwnItemUI opens the sale only for
+    /// goods the market lists this year.
     /// </summary>
     public void Sell(int id, int num)
     {
         OwnItem ownItem;
         if (num <= 0 || !ownItems.TryGetValue(id, out ownItem))
         {
-            return;
-        }
-        if (!MainGamePanel.marketItems.ContainsKey(id))
-        {
-            GameTip.ShowTip("市场没有这种需求");
             return;
         }
         if (num > ownItem.itemNum)
