@@ -194,6 +194,9 @@ public class PlayUIGroup : MonoBehaviour {
     public void RedeemBtnClick() {
         SoundControl.Instance.PlaySoundUI("umenucl01",1);
         if (RedeemCode(redeemInput.text)) {
+            // The market reloads both saves when it opens, so the reward is saved at once.
+            MainGamePanel.SaveTalentData();
+            PlayerPrefs.SetString("GameData", Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.playerData));
             // Every successful code sets redeemRewardType to 1 before returning true.
             if (redeemRewardType == 1) {
                 CurrencyEffect.PlayEffect(CurrencyEffect.CurrencyType.coin, 100, redeemBg.position);
