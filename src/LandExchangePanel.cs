@@ -74,8 +74,9 @@ public class LandExchangePanel : BasePanel
     {
         if (OnSell)
         {
-            // The sale pays ExchangeNumber × price, rounded to a whole number.
-            decimal sendMoney = (decimal)ExchangeNumber * (decimal)GameManager.playerData.landPrices[ID]; //卖出获利
+            // The sale pays ExchangeNumber × price × (1 + talent 1014's bonus), as the preview shows,
+            // rounded to a whole number.
+            decimal sendMoney = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1 + float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f)); //卖出获利
             GameManager.playerData.cashMoney += decimal.Parse(sendMoney.ToString("F0"));
             GameManager.playerData.ownLands[ID].hold -= ExchangeNumber;
             if (GameManager.playerData.ownLands[ID].hold <= 0)

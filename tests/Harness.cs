@@ -9,7 +9,8 @@ using UnityEngine;
 /// </summary>
 public abstract class GameTest
 {
-    protected readonly string DataDir = Directory.CreateTempSubdirectory("game-test-").FullName;
+    // One level down, so that the talent save the game writes beside the folder stays in the temp folder.
+    protected readonly string DataDir = Path.Combine(Directory.CreateTempSubdirectory("game-test-").FullName, "data");
 
     protected GameTest()
     {
