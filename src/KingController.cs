@@ -159,7 +159,7 @@ public class KingController : MonoBehaviour
         LevelManager.Instance.CreateRandomNPCKiller();
     }
 
-    public void Death(PlayerController _Killer, bool _Clothes = false)
+    public void Death(PlayerController _Killer, bool _Clothes = false, bool _OpenSummary = true)
     {
         int index = 0;
         // Age buckets use integer fractions of the sprite count: with 12 sprites, index 0-2 gives
@@ -183,6 +183,11 @@ public class KingController : MonoBehaviour
         Debug.LogWarning(index);
         m_DeathController.Death(_Killer, _Clothes, index);
         Destroy(gameObject);
+        // A story scene that follows the death opens the summary itself when it ends.
+        if (!_OpenSummary)
+        {
+            return;
+        }
         // Pauses the game before the record panel opens; the end panel sets time back to 1.
         Time.timeScale = 0;
         UIManager.ins.GetPanel<RecordTipPanel>().OnEnter();

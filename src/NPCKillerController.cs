@@ -239,7 +239,7 @@ public class NPCKillerController : MonoBehaviour
         RecordManager.Instance.kingEvent.Add("邪恶的小丑杀害了你，诅咒了你的后代，你失去了王位；");
 
         //死亡
-        KingController.Instance.Death(m_PlayerController, true);
+        KingController.Instance.Death(m_PlayerController, true, false);
 
         //播放动画
         m_Animator.Play("GetCrown");

@@ -17,6 +17,7 @@ public abstract class GameTest
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
         Environment.SetEnvironmentVariable("NATIVE_ADS", null);
+        Host.Reset();
     }
 
     /// <summary>
@@ -25,7 +26,6 @@ public abstract class GameTest
     /// </summary>
     protected void Launch(params string[] prefs)
     {
-        Host.Reset();
         foreach (string pref in prefs)
         {
             string[] kv = pref.Split('=');
