@@ -14,6 +14,7 @@ public abstract class GameTest
 
     protected GameTest()
     {
+        Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
         Environment.SetEnvironmentVariable("NATIVE_ADS", null);
