@@ -21,11 +21,6 @@ namespace UnityEngine
             get { return (float)s_Time; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
         /// <summary>
         /// Simulated, like the rest: the unscaled seconds since Reset.
         /// </summary>
