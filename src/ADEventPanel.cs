@@ -44,19 +44,13 @@ public class ADEventPanel : BasePanel
     /// </summary>
     public void OkBtnClick()
     {
-        if (Closing || currentEvent == null)
+        if (Closing)
         {
             return;
         }
         adEventData adEvent = currentEvent;
         AdManager.Instance.ShowRewardAD(() =>
         {
-            // Cleared so a second reward callback cannot pay the same offer again.
-            if (currentEvent != adEvent)
-            {
-                return;
-            }
-            currentEvent = null;
             GameManager.playerData.cashMoney += adEvent.reward;
             UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney();
             GameTip.ShowTip("获得" + string.Format("{0:n0}", adEvent.reward));
