@@ -135,17 +135,6 @@ public class BuyTipPanel : BasePanel
             }
             return;
         }
-        // Checked again at the tap, in case cash or storage changed since the panel opened.
-        if (currentCount * price > GameManager.playerData.cashMoney)
-        {
-            GameTip.ShowTip("资金不足");
-            return;
-        }
-        if (currentCount > GameManager.playerData.GetLeftSpace())
-        {
-            GameTip.ShowTip("仓库已满");
-            return;
-        }
         GameManager.playerData.Buy(id, price, currentCount);
         OnExit();
     }
