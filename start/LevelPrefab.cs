@@ -3,9 +3,9 @@ using UnityEngine.UI;
 using static SceneBuilder;
 
 /// <summary>
-/// The level prefab (GameManager.newScene) and the prefabs held in its fields: the player's king
-/// and killer, the NPC kings and killers, the army, the scene pieces. Each character's Animator is
-/// given the events its clips would call.
+/// The level prefab (GameManager.newScene) with its Main Camera, and the prefabs held in its fields:
+/// the player's king and killer, the NPC kings and killers, the army, the scene pieces. Each
+/// character's Animator is given the events its clips would call.
 /// </summary>
 static class LevelPrefab
 {
@@ -14,6 +14,14 @@ static class LevelPrefab
     public static GameObject Build()
     {
         GameObject root = Prefab("NewScene");
+
+        // The camera follows this level's characters, so each round starts with a fresh one.
+        GameObject mainCamera = Child(root, "Main Camera");
+        mainCamera.tag = "MainCamera";
+        mainCamera.transform.localPosition = new Vector3(0, 0, -10);
+        mainCamera.AddComponent<Camera>();
+        mainCamera.AddComponent<CameraMove>();
+        mainCamera.AddComponent<LockPosition>();
 
         // World: the scene pieces under the lobby, the jail, the three stories.
         GameObject lobbyPiece = ScenePiece(Prefab("Lobby"), false);

@@ -149,6 +149,16 @@ public class LevelTests : GameTest
         Until(() => Shown("RecordTipPanel(Clone)"), 80, "death of age");
         Assert.Equal(0f, Bar("HealthSlider"));
         Until(() => SummaryShows("没有人能接近你，但你最终倒在了年龄上；"), 30, "the summary tells it");
+
+        // The next round has a camera of its own, which the death of age did not disable.
+        Until(() => Shown("RecordTipPanel(Clone)/closeBtn"), 30, "the summary's close");
+        Do("click RecordTipPanel(Clone)/closeBtn");
+        Do("click TaskBtn");
+        Do("click TaskPanel(Clone)/CloseBtn");
+        Do("click PlayBtn");
+        Do("wait 20");
+        Assert.True(CameraMove.Instance.enabled);
+        Assert.True(Shown("Lobby(Clone)"));
     }
 
     /// <summary>
@@ -159,7 +169,7 @@ public class LevelTests : GameTest
     [InlineData(0, false, "NPCKingController_Yellow(Clone),KillerController(Clone),Death/Weapons/YellowKiller,!KingController(Clone)", "本次人生奖励技能点")]
     [InlineData(1, false, "StoryWCScene,Death/Clothes,!KingController(Clone),!NewScene(Clone)/Lobby", "邪恶的小丑杀害了你")]
     [InlineData(2, false, "NPCKingController_GreenSteward(Clone),KillerController(Clone),Death/Weapons/GreenDrinkSteward,!KingController(Clone)", "你喝下了长生不老药")]
-    [InlineData(3, false, "KingController(Clone),!HealthSlider,!NPCKillerController_RedSteward(Clone)", null)]
+    [InlineData(3, false, "KingController(Clone),!HealthSlider,!NPCKillerController_RedSteward(Clone),NPCKillerController_Woman(Clone)", null)]
     [InlineData(4, false, "StoryLoveScene,!KingController(Clone),!NewScene(Clone)/Lobby", "你与爱慕你的大臣结为伴侣")]
     [InlineData(4, true, "KillerController(Clone),Death/Weapons/BlackKiller,!KingController(Clone),!NPCKingController_Yellow(Clone)", "本次人生奖励技能点")]
     public void Reign_EachNPCKillerReachesItsOutcome(int cycleSteps, bool business, string outcome, string summaryLine)

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop (headless): the one static world of live objects, the frame that the
-// start drives (Step / Run), the life-cycle messages found by name, Invoke, coroutines, end-of-frame
-// Destroy, hidden prefabs for Instantiate and Resources.Load, typed key presses and the log.
+// start drives (Step / Run), the life-cycle messages found by name, Invoke and timed Destroy, coroutines,
+// end-of-frame Destroy, hidden prefabs for Instantiate and Resources.Load, typed key presses and the log.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -40,6 +40,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public double due;
+            public Object destroy;
         }
 
         /// <summary>
@@ -52,7 +53,8 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: time, input, Start (once, before the first Update), FixedUpdate, Update, coroutines,
-        /// Invoke, animation events, trigger overlaps, LateUpdate, Frame, then end-of-frame Destroy.
+        /// Invoke and timed Destroy, animation events, trigger overlaps, LateUpdate, Frame, then
+        /// end-of-frame Destroy.
         /// </summary>
         public static void Step(float deltaTime = 1f / 30f)
         {
@@ -383,8 +385,17 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
+        /// <summary>
+        /// Without a delay, at the end of the frame; with one, in the pass that runs Invoke, in the
+        /// order asked.
+        /// </summary>
         internal static void ScheduleDestroy(Object obj, float delay)
         {
+            if (delay > 0f)
+            {
+                s_Invokes.Add(new PendingInvoke { destroy = obj, due = Time.s_Time + delay });
+                return;
+            }
             s_Destroys.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + delay));
         }
 
@@ -491,7 +502,16 @@ namespace UnityEngine
             List<PendingInvoke> due = s_Invokes.Where(i => i.due <= Time.s_Time).OrderBy(i => i.due).ToList();
             foreach (PendingInvoke invoke in due)
             {
-                if (!RemoveRef(s_Invokes, invoke) || invoke.owner.m_Destroyed)
+                if (!RemoveRef(s_Invokes, invoke))
+                {
+                    continue;
+                }
+                if ((object)invoke.destroy != null)
+                {
+                    DestroyNow(invoke.destroy);
+                    continue;
+                }
+                if (invoke.owner.m_Destroyed)
                 {
                     continue;
                 }

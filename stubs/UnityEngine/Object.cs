@@ -82,7 +82,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Destroys a GameObject (with its children) or a Component at the end of the frame, or once
-        /// `t` seconds of scaled time have passed.
+        /// `t` seconds of scaled time have passed, with that frame's Invokes.
         /// </summary>
         public static void Destroy(Object obj, float t = 0f)
         {
