@@ -634,7 +634,9 @@ public class MainGamePanel : BasePanel
     {
         // Setting an empty string makes PlayerDateInit start a fresh PlayerData on the next load.
         PlayerPrefs.SetString("GameData", "");
+        GameManager.playerData = new PlayerData();
         RecordManager.DeleteData();
+        RecordManager.Instance.Init();
     }
 
 

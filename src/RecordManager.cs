@@ -44,6 +44,7 @@ public class RecordManager : MonoBehaviour
         maxreputationCode = 1;
         maxofficialCode = 1;
         recordString = new Dictionary<int, string>();
+        kingEvent = new List<string>();
     }
     
     //结算时检查成就是否解锁

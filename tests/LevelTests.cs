@@ -159,6 +159,10 @@ public class LevelTests : GameTest
         Do("wait 20");
         Assert.True(CameraMove.Instance.enabled);
         Assert.True(Shown("Lobby(Clone)"));
+        // and the next life's summary does not repeat the ended one's king line.
+        Do("call GameManager.GameOver");
+        Until(() => Shown("RecordTipPanel(Clone)/closeBtn"), 30, "the next summary");
+        Assert.DoesNotContain("倒在了年龄上", TextOf("RecordTipPanel(Clone)/descTip"));
     }
 
     /// <summary>
@@ -345,6 +349,8 @@ public class LevelTests : GameTest
         PlayerPrefs.SetInt("KingGuide", 1);
         Do("call GameManager.GameOver");
         Until(() => Shown("RecordTipPanel(Clone)/closeBtn"), 30, "the second summary");
+        // The ended life is gone: a fresh one, without its records.
+        Assert.StartsWith("本次人生奖励技能点：10\n你在人生的最后一年，拥有的总资产为:100,000\n", TextOf("RecordTipPanel(Clone)/descTip"));
         Do("click RecordTipPanel(Clone)/closeBtn");
         Assert.Equal("点击技能按钮", TextOf("AchieveGuid/tipsTxt"));
         Assert.Equal(2, Pref("KingGuide"));
