@@ -41,6 +41,7 @@ public class AddTalentPointPanel : BasePanel
             watchAdsTimes++;
             PlayerPrefs.SetInt(DateTime.Now.Date.ToString() + "WatchAdsTimes", watchAdsTimes);
             GameManager.talentData.talentPoint += AddPointNumber;
+            MainGamePanel.SaveTalentData();
             UIManager.ins.GetPanel<MainGamePanel>().SkillRedPointSet();
             UIManager.ins.GetPanel<TalentSystemPanel>().InitTalentSystemPanel();
             AdManager.Event("ad_skillAdd", GameManager.playerData.currentAge.ToString(), ""); //看广告增加技能点统计

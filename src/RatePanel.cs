@@ -31,6 +31,7 @@ public class RatePanel : BasePanel
         RateApp.RateGame();
         CloseBtnClick();
         GameManager.talentData.talentPoint += 200;
+        MainGamePanel.SaveTalentData();
         TimerManager.AddDelayTimer("waitRate", 1, delegate (object[] args)
         {
             GameTip.ShowTip("恭喜获得200技能点，刺杀成功率提高10%。");

@@ -52,7 +52,7 @@ public class TalentSystemPanel : BasePanel
         adsTimes = PlayerPrefs.GetInt(System.DateTime.Now.Date.ToString() + "WatchAdsTimes", 0);
         // Ad rewards are capped at five per day; the reward grows 50 per watch, e.g. the third
         // watch (2 watched) gives 400.
-        adsObj.SetActive(adsTimes < 5);
+        adsObj.SetActive(AdManager.Instance.HasAds && adsTimes < 5);
         AdsAddPoint.text = (adsTimes * 50 + 300).ToString();
      
         TalentItem[] talentItems = GetComponentsInChildren<TalentItem>();

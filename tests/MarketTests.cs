@@ -388,6 +388,7 @@ public class MarketTests : GameTest
         Assert.Equal("次数(0/5)", TextOf("AddTalentPointPanel(Clone)/limitTimes"));
         Assert.Contains("GSA.Event: ad_skillAdd {20=}", Do("click AddPointBtn"));
         Assert.Equal(400, GameManager.talentData.talentPoint);
+        Assert.Contains("\"talentPoint\":400", File.ReadAllText(DataDir + MainGamePanel.saveFileURL));
         Assert.Equal(1, PlayerPrefs.GetInt(key));
         Assert.False(Shown("AddTalentPointPanel(Clone)"));
         Assert.Equal(new[] { "技能点:400", "350" }, new[] { TextOf("TalentSystemPanel(Clone)/point"), TextOf("adsObj/AdsAddPoint") });

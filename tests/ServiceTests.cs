@@ -365,6 +365,7 @@ public class ServiceTests : GameTest
         Assert.Contains("RateApp.RateGame", Logged);
         Assert.Contains("GSA.Event: goodRate {}", Logged);
         Assert.Equal(points + 200, GameManager.talentData.talentPoint);
+        Assert.Contains($"\"talentPoint\":{points + 200}", File.ReadAllText(DataDir + MainGamePanel.saveFileURL));
         Assert.Equal("恭喜获得200技能点，刺杀成功率提高10%。", TextOf("TipPanel(Clone)/descTip"));
         Do("click TipPanel(Clone)/CloseBtn");
         Do("click SkillBtn");
@@ -417,6 +418,10 @@ public class ServiceTests : GameTest
         Assert.Equal(ads, Shown("addMoneyAdsObj"));
         Assert.Equal(ads, Shown("addReputationAdsObj"));
         Assert.Equal(ads, Shown("saveDataAdsObj"));
+        Do("click TalentBtn");
+        Do("click TalentSystemPanel(Clone)/CloseBtn");
+        Do("click TalentBtn");
+        Assert.Equal(ads, Shown("adsObj"));
     }
 
     // 22: the native ad view shows the listed ads one a click, keeps the last when none is left, and closes.
