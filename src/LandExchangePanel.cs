@@ -131,7 +131,7 @@ public class LandExchangePanel : BasePanel
         }
         else
         {
-            tips.text = "购买" + ExchangeNumber + "平方,需要花费" + $"{sendMoney:n0}";
+            tips.text = "购买" + ExchangeNumber + "平方,需要花费" + $"{(decimal)ExchangeNumber * (decimal)GameManager.playerData.landPrices[ID]:n0}";
         }
     }
 }

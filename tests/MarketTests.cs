@@ -422,7 +422,7 @@ public class MarketTests : GameTest
         Assert.Equal((36, 136), (GameManager.talentData.addTalentPoint, GameManager.talentData.talentPoint));
     }
 
-    /// <summary>经营有方 raises the land's rate and income, 丰收之年 its gift, 待价而沽 the sale price.</summary>
+    /// <summary>经营有方 raises the land's rate and income, 丰收之年 its gift, 待价而沽 the sale price (not the investment's).</summary>
     [Fact]
     public void Talents_LandTaxGiftsAndSalePrice()
     {
@@ -443,6 +443,11 @@ public class MarketTests : GameTest
         Assert.Equal(3, P.ownItems[1003].itemNum);
 
         P.landPrices[2002] = 6000;
+        P.cashMoney = 60000;
+        Do("click BuyLandBtn");
+        Do("slide LandExchangePanel(Clone)/slider 0.5");
+        Assert.Equal("购买5平方,需要花费30,000", TextOf("LandExchangePanel(Clone)/tips"));
+        Do("click LandExchangePanel(Clone)/CloseBtn");
         cash = P.cashMoney;
         Do("click SellLandBtn");
         Assert.Equal("卖出可盈利16,000\n卖出可获得66,000", TextOf("LandExchangePanel(Clone)/tips"));
