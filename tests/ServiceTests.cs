@@ -276,6 +276,8 @@ public class ServiceTests : GameTest
     public void TradingGuideLeadsThroughBuyingSellingAndTheNextYear()
     {
         EnterMarket();
+        // The guide lifts the first good listed, so the starting cash buys every good at its dearest.
+        Assert.All(Table<shopItemData>.values, good => Assert.True(good.pricemax * good.lowcoefficient < 100000, good.name));
         Do("click MarketTipPanel(Clone)/CloseBtn");
         (string click, string tip)[] steps =
         {
