@@ -30,7 +30,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 
         private static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
-        private static readonly List<KeyValuePair<Object, double>> s_Destroys = new List<KeyValuePair<Object, double>>();
+        private static readonly List<Object> s_Destroys = new List<Object>();
         private static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> s_Messages = new Dictionary<(Type, string, int), MethodInfo>();
         private static GameObject s_PrefabContainer;
@@ -396,16 +396,16 @@ namespace UnityEngine
                 s_Invokes.Add(new PendingInvoke { destroy = obj, due = Time.s_Time + delay });
                 return;
             }
-            s_Destroys.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + delay));
+            s_Destroys.Add(obj);
         }
 
         private static void RunDestroys()
         {
-            var due = s_Destroys.Where(d => d.Value <= Time.s_Time).ToList();
-            s_Destroys.RemoveAll(d => d.Value <= Time.s_Time);
-            foreach (KeyValuePair<Object, double> d in due)
+            List<Object> due = s_Destroys.ToList();
+            s_Destroys.Clear();
+            foreach (Object obj in due)
             {
-                DestroyNow(d.Key);
+                DestroyNow(obj);
             }
         }
 
