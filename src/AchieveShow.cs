@@ -16,6 +16,8 @@ public class AchieveShow : BasePanel
     {
         normalBtn = transform.Find("Panel/TipImage/NormalBtn").GetComponent<Button>();
         unNormalBtn = transform.Find("Panel/TipImage/UnnormalBtn").GetComponent<Button>();
+        normalBtn.onClick.RemoveListener(NormalAddLisen);
+        unNormalBtn.onClick.RemoveListener(UnNormalAddLisen);
         normalBtn.onClick.AddListener(NormalAddLisen);
         unNormalBtn.onClick.AddListener(UnNormalAddLisen);
         achieveShowObj = transform.Find("Panel/TipImage").gameObject;

@@ -35,7 +35,7 @@ public class CameraMove : MonoBehaviour
         if (!m_SyncHeight)
         {
             // Without height sync, the camera follows only on X at a fixed height.
-            targetPosition = new Vector3(m_CameraTarget.transform.position.x, m_HeightOffset, transform.position.z);
+            targetPosition = new Vector3(m_CameraTarget.transform.position.x, m_HeightOffset, m_CameraTarget.transform.position.z);
         }
         else
         {

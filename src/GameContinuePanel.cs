@@ -64,6 +64,8 @@ public class GameContinuePanel : BasePanel
     }
     public override void OnExit()
     {
+        // A timer still pending from Enter would pause or change the panel after it closed.
+        TimerManager.RemoveDelayTimer("RespawnUIPanelGameCloseShow");
         OnEnd(); //退出 运行出出场动画
     }
 }

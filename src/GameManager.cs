@@ -34,12 +34,12 @@ public class GameManager : MonoBehaviour
         go.transform.SetAsFirstSibling();
         Instance.AssassinateRoot = go;
         go.GetComponentInChildren<PlayUIGroup>().gameObject.SetActive(showTitle);
-        // 游戏 UI 的显示
-        LevelManager.Instance.AssassUpCtrl(!showTitle);
         if (LevelManager.Instance == null)
         {
             LevelManager.Instance = go.GetComponentInChildren<LevelManager>();
         }
+        // 游戏 UI 的显示
+        LevelManager.Instance.AssassUpCtrl(!showTitle);
         LevelManager.Instance.m_AttackSlider.gameObject.SetActive(true);
         LevelManager.Instance.skillBtn.transform.gameObject.SetActive(true);
 

@@ -74,10 +74,10 @@ public class JailScene : MonoBehaviour
         }
         CameraMove.Instance.enabled = true;
 
-        //修改 情景设定
-        LevelManager.Instance.g_CurrentGameScene = GameScene.Lobby;
         if (hideMode)
         {
+            //修改 情景设定
+            LevelManager.Instance.g_CurrentGameScene = GameScene.Lobby;
             //修改操作开始
             LevelManager.Instance.g_AllowControllerMove = true; //允许国王移动
             LevelManager.Instance.m_AllowOperation = true;

@@ -65,7 +65,10 @@ public class KingController : MonoBehaviour
         CancelInvoke("LeftLookDiscoverOver");
         // Restarts the look timer so the king faces forward again after the set time.
         Invoke("LeftLookDiscoverOver", LevelManager.Instance.g_AllowKingLeftLookTime);
-        NPCKillerController.Instance.OnKingDiscoverFunction();
+        if (NPCKillerController.Instance != null)
+        {
+            NPCKillerController.Instance.OnKingDiscoverFunction();
+        }
     }
 
     public void LeftLookDiscoverOver()
@@ -80,7 +83,10 @@ public class KingController : MonoBehaviour
         LevelManager.Instance.g_AllowControllerMove = true;
         LevelManager.Instance.m_PointerIsDown = false;
         m_Animator.Play("Walk");
-        NPCKillerController.Instance.OnKingDiscoverFunctionOver();
+        if (NPCKillerController.Instance != null)
+        {
+            NPCKillerController.Instance.OnKingDiscoverFunctionOver();
+        }
     }
 
     /// <summary>

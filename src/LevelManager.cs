@@ -251,8 +251,7 @@ public class LevelManager : MonoBehaviour {
                         // The value is compared against 100. At 1.3 per second, filling from 0
                         // takes about 77 seconds of holding.
                         m_AttackSlider.value += m_AttackSliderMoveSpeed * Time.deltaTime;
-                        // This is a fixed angle per frame, not scaled by deltaTime.
-                        KillerController.Instance.m_MHandTransform.Rotate(Vector3.forward * m_KillerAttackHandMoveSpeed);
+                        KillerController.Instance.m_MHandTransform.Rotate(Vector3.forward * m_KillerAttackHandMoveSpeed * Time.deltaTime);
                     }
                     else {
                         OnAttackSliderValueMax();
@@ -446,8 +445,8 @@ public class LevelManager : MonoBehaviour {
 
     public void CreateRandomNPCKiller() {
         // Only one NPC killer exists at a time. At health 5 or more the spawn cycles five types,
-        // and below 5 it cycles two. If the index is 2 or more on entering the short cycle, that
-        // call spawns nothing and the index returns to 0.
+        // and below 5 it cycles two. An index of 2 or more on entering the short cycle starts it
+        // from 0.
         if (NPCKillerController.Instance != null) {
             return;
         }
@@ -494,6 +493,10 @@ public class LevelManager : MonoBehaviour {
             }
         }
         else {
+            if (m_CreateNPCKillerIndex >= 2) {
+                m_CreateNPCKillerIndex = 0;
+            }
+
             switch (m_CreateNPCKillerIndex) {
                 case 0:
                     go = Instantiate(g_NPCKillerController_Yellow, GameManager.Instance.AssassinateRoot.transform);

@@ -73,7 +73,7 @@ public class NPCKillerController : MonoBehaviour
                 m_AttackSliderValue +=  LevelManager.Instance.m_AttackSliderMoveSpeed* Time.deltaTime;
 
                 //手转动
-                m_MHandTransform.Rotate(Vector3.forward * (LevelManager.Instance.m_KillerAttackHandMoveSpeed * m_AttackHandRotateOffset));
+                m_MHandTransform.Rotate(Vector3.forward * (LevelManager.Instance.m_KillerAttackHandMoveSpeed * m_AttackHandRotateOffset * Time.deltaTime));
             }
         }
 

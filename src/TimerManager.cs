@@ -44,6 +44,14 @@ public class TimerManager : MonoBehaviour
         Instance.timers[name] = timer;
     }
 
+    /// <summary>
+    /// Drops the pending timer with that name, if any, so its callback never runs.
+    /// </summary>
+    public static void RemoveDelayTimer(string name)
+    {
+        Instance.timers.Remove(name);
+    }
+
     private void Update()
     {
         if (timers.Count == 0)

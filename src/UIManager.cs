@@ -73,7 +73,7 @@ public class UIManager
             GameObject obj = MonoBehaviour.Instantiate(Resources.Load<GameObject>(ui_path + typeof(T).ToString()));
             obj.transform.SetParent(CanvasTransform, false);
             panel = obj.GetComponent<BasePanel>();
-            panelDic.Add(typeof(T).ToString(), panel);
+            panelDic[typeof(T).ToString()] = panel;
         }
         
         return panel as T;

@@ -107,6 +107,8 @@ public class LevelTests : GameTest
         Do("wait 5");
         Assert.InRange(Bar("AttackSlider"), 5f, 9f);
         Assert.Equal("进度条满可敲晕国王", TextOf("GuideText"));
+        // The raised hand turns 1 degree a second from its rest at 30.
+        Assert.InRange(KillerController.Instance.m_MHandTransform.eulerAngles.z, 34f, 36f);
         Do(Up);
         Assert.Equal(0f, Bar("AttackSlider"));
         Assert.True(Shown("NPCKingController") && Shown("KillerController"));
@@ -144,8 +146,15 @@ public class LevelTests : GameTest
         }
         Assert.Equal(1, Pref("killCount"));
         Until(() => Shown("JailScene/Prisoners/YellowKiller"), 10, "the jail shows the killer");
+        // The king waits while the jail is shown.
+        float x = KingController.Instance.transform.position.x;
+        Do("wait 1.5");
+        Assert.True(Shown("JailScene/Prisoners/YellowKiller"));
+        Assert.Equal(x, KingController.Instance.transform.position.x);
         Until(() => Shown("NPCKillerController_Clown(Clone)"), 15, "a new killer comes");
 
+        // Late in life, so that age ends it before the king reaches the old king's door.
+        LevelManager.Instance.m_HealthSlider.value = 10;
         Until(() => Shown("RecordTipPanel(Clone)"), 80, "death of age");
         Assert.Equal(0f, Bar("HealthSlider"));
         Until(() => SummaryShows("没有人能接近你，但你最终倒在了年龄上；"), 30, "the summary tells it");
@@ -163,6 +172,30 @@ public class LevelTests : GameTest
         Do("call GameManager.GameOver");
         Until(() => Shown("RecordTipPanel(Clone)/closeBtn"), 30, "the next summary");
         Assert.DoesNotContain("倒在了年龄上", TextOf("RecordTipPanel(Clone)/descTip"));
+    }
+
+    /// <summary>The NPC killer's hand turns 1 degree a second while it attacks; a look back with no killer about jails nobody, and the king walks on.</summary>
+    [Fact]
+    public void Reign_KillersHandTurnsWithTimeAndALookNeedsNoKiller()
+    {
+        BecomeKing();
+        Do(Up);
+        Do("wait 4");
+        Transform hand = NPCKillerController.Instance.m_MHandTransform;
+        float angle = hand.eulerAngles.z;
+        Do("wait 2");
+        Assert.InRange(hand.eulerAngles.z - angle, 1.9f, 2.1f);
+
+        UnityEngine.Object.Destroy(NPCKillerController.Instance.gameObject);
+        Do("wait 0.1");
+        // A roll that would jail a killer who was there (see Rule_KingsLookJailsOrLetsTheKillerStay).
+        UnityEngine.Random.InitState(1);
+        Do(Down);
+        Assert.False(LevelManager.Instance.g_AllowControllerMove);
+        Do(Up);
+        Do("wait 3");
+        Assert.Equal(0, Pref("killCount"));
+        Assert.True(LevelManager.Instance.g_AllowControllerMove);
     }
 
     /// <summary>
@@ -244,6 +277,7 @@ public class LevelTests : GameTest
             Do(i % 6 == 0 ? Down : i % 6 == 1 ? Up : "wait 1");
         }
         Assert.True(Shown("StoryKingScene"));
+        Do("wait 0.1");
         Assert.True(Shown("StoryKingScene/m_Scene1_KingController") && Shown("RestartUIGroup"));
         Assert.False(Shown("NewScene(Clone)/Lobby") || Shown("HealthSlider"));
         Until(() => Shown("RecordTipPanel(Clone)"), 4, "RestartUIGroup opens the summary");
@@ -277,6 +311,11 @@ public class LevelTests : GameTest
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Shown("GameContinuePanel(Clone)") || Shown("AssassinUp"));
         Assert.True(Shown("KingController(Clone)") && Shown("MedicineBottle"));
+        // Continued at once, the pause that was due does not come after the panel closed.
+        UIManager.ins.GetPanel<GameContinuePanel>().Enter(true);
+        Do("click ContinueBtn");
+        Do("wait 1");
+        Assert.Equal(1f, Time.timeScale);
 
         Do(Up);
         Do("wait 5");
@@ -377,7 +416,7 @@ public class LevelTests : GameTest
     /// <summary>
     /// CreateRandomNPCKiller: one killer at a time; five kinds cycle at health 5 or more (yellow for
     /// the red steward while the bar is hidden, business for the woman once earned), two below 5,
-    /// and entering the short cycle past its end spawns none.
+    /// and entering the short cycle past its end starts it again.
     /// </summary>
     [Fact]
     public void Rule_CreateRandomNPCKillerCycles()
@@ -402,7 +441,7 @@ public class LevelTests : GameTest
         health.value = 5;
         Assert.Equal("Yellow Clown", Kinds(2));
         health.value = 4;
-        Assert.Equal("- Yellow", Kinds(2));
+        Assert.Equal("Yellow GreenSteward", Kinds(2));
     }
 
     /// <summary>

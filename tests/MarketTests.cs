@@ -331,6 +331,10 @@ public class MarketTests : GameTest
         Assert.Contains("ADS.ShowReward", Do("click UnnormalBtn"));
         Assert.Equal(cash + 20000, P.cashMoney);
         Assert.False(Shown("AchieveShow(Clone)"));
+        // Shown again, one tap pays once.
+        Do("call GameManager.AchievementShow 恭喜解锁领地奖励启动资金10000");
+        Do("click NormalBtn");
+        Assert.Equal(cash + 30000, P.cashMoney);
 
         Do("call MainGamePanel.ChangePage 1");
         Assert.False(Shown("landRedPoint"));

@@ -57,6 +57,12 @@ public class ServiceTests : GameTest
         Do("click TaskPanel(Clone)/CloseBtn");
         Do("click TaskBtn");
         Assert.Equal(13, ActiveChildren("TaskPanel(Clone)/root").Length);
+
+        // A cached panel that was destroyed (as by a scene reload) is made again.
+        UnityEngine.Object.Destroy(Find("TaskPanel(Clone)"));
+        Do("wait 0.1");
+        Do("click TaskBtn");
+        Assert.Equal("1/13", TextOf("TaskPanel(Clone)/achieveNum"));
     }
 
     // 15: the assassin list slides in from the title, its locked business icon tells how to unlock it, and it slides out.
