@@ -13,6 +13,7 @@ public class AchieveUnlocK : MonoBehaviour
     void Init()
     {
         bgBtn = transform.GetComponent<Button>();
+        bgBtn.onClick.RemoveListener(AddLisen);
         bgBtn.onClick.AddListener(AddLisen);
         headImage = transform.Find("PopBg/ItemImage").GetComponent<Image>();
         headNameImage = transform.Find("PopBg/ItemNameImage").GetComponent<Image>();

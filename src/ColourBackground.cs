@@ -19,8 +19,8 @@ public class ColourBackground : MonoBehaviour
     {
         if (_Color == Color.red)
         {
-            // Random.Range with int bounds excludes the max, so the last clip is never picked.
-            LevelManager.Play2DAudioClips(m_DeathAudioClips[Random.Range(0, m_DeathAudioClips.Length - 1)], 1.0f);
+            // Random.Range with int bounds excludes the max, so any clip may be picked.
+            LevelManager.Play2DAudioClips(m_DeathAudioClips[Random.Range(0, m_DeathAudioClips.Length)], 1.0f);
         }
 
         // Fades in from fully transparent whatever alpha the colour had.

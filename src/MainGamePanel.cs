@@ -426,6 +426,7 @@ public class MainGamePanel : BasePanel
 
         if (addMoney)
         {
+            addMoneySequence?.Kill();
             addMoneySequence = DOTween.Sequence();
             addMoneySequence.SetAutoKill(false);
             addMoneySequence.Append(DOTween.To(value =>
@@ -473,14 +474,13 @@ public class MainGamePanel : BasePanel
     }
     public void UpdateOther(int types = 0)
     {
+        ani?.Kill();
         ani = DOTween.Sequence();
 
         ani.SetAutoKill(false);
         if (types==1)
         {
-            // Convert.ToInt16 throws if 80% of reputation falls outside the short range, which is
-            // about ±32,767.
-            int beforeRep = Convert.ToInt16(GameManager.playerData.reputation * 0.8f);
+            int beforeRep = (int)(GameManager.playerData.reputation * 0.8f);
             int afterRep = GameManager.playerData.reputation;
             ani.Append(DOTween.To(value =>
             {

@@ -85,8 +85,7 @@ public class RecordTipPanel : BasePanel
 
             closeBtn.gameObject.SetActive(true);
         });
-        // This reads playerData without the null check used above.
-        AdManager.Event("Age", GameManager.playerData.currentAge+"","");
+        AdManager.Event("Age", GameManager.playerData?.currentAge+"","");
         if (UIManager.ins.daSuanNum >= 1000 && PlayerPrefs.GetInt("Achievement" + 1011, 0) == 0)
         {
             PlayerPrefs.SetInt("Achievement" + 1011, 1);

@@ -20,6 +20,7 @@ public class RespawnUIPanel : BasePanel
         AdManager.Event("show_revive", "", "");
 
         OnStart();
+        GameObjCloseBtn.SetActive(false);
         // The close button appears 2.5 seconds after opening, giving the player time to see the
         // revive offer first.
         TimerManager.AddDelayTimer("RespawnUIPanelGameCloseShow", 2.5f, (args) => 

@@ -13,8 +13,11 @@ public class SplendidGame : MonoBehaviour {
 
     public void Splendid()
     {
-        AndroidJavaClass jo = new AndroidJavaClass("com.nearme.game.sdk.GameCenterSDK");
-        jo.CallStatic<AndroidJavaObject>("getInstance").Call("jumpLeisureSubject");
+        using (AndroidJavaClass jo = new AndroidJavaClass("com.nearme.game.sdk.GameCenterSDK"))
+        using (AndroidJavaObject instance = jo.CallStatic<AndroidJavaObject>("getInstance"))
+        {
+            instance.Call("jumpLeisureSubject");
+        }
     } 
 	
 }

@@ -76,10 +76,12 @@ public static class TJAds
             switch (rp)
             {
                 case RuntimePlatform.Android:
-                    var clazz = new AndroidJavaClass("tj.ADS.ExApi");
-                    string json = clazz.CallStatic<string>("ADTags");
-                    Debug.Log("ADTags = " + json);
-                    return JsonConvert.DeserializeObject<List<Tag>>(json);
+                    using (var clazz = new AndroidJavaClass("tj.ADS.ExApi"))
+                    {
+                        string json = clazz.CallStatic<string>("ADTags");
+                        Debug.Log("ADTags = " + json);
+                        return JsonConvert.DeserializeObject<List<Tag>>(json);
+                    }
                 default:
                     return new List<Tag>();
             }

@@ -32,10 +32,11 @@ public class nativeTest : MonoBehaviour {
             title.text = data.title;
             desc.text = data.desc;
 
-            // Sprites arrive through callbacks and are assigned whenever each load finishes.
-            FileCache.Get(data.iconUrl, (sp) => icon.sprite = sp);
-            FileCache.Get(data.imgUrl, (sp) => image.sprite = sp);
-            FileCache.Get(data.logoUrl, (sp) => logo.sprite = sp);
+            // Sprites arrive through callbacks and are assigned only while this ad is still shown.
+            NativeData shown = data;
+            FileCache.Get(data.iconUrl, (sp) => { if (data == shown) icon.sprite = sp; });
+            FileCache.Get(data.imgUrl, (sp) => { if (data == shown) image.sprite = sp; });
+            FileCache.Get(data.logoUrl, (sp) => { if (data == shown) logo.sprite = sp; });
         }
         else
         {
