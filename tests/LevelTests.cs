@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The assassination level (jobs 1-7 of issue 6): launch, the killer's and the king's turns, the
+/// The assassination level: launch, the killer's and the king's turns, the
 /// jail, the scenes and stories, the revive offers and the life summary, and the rules they rest on.
 /// </summary>
 public class LevelTests : GameTest

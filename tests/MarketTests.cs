@@ -7,8 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The market mode (jobs 8-14 of issue 6): goods, years, events, endings, lands and talents, and
-/// the rules they rest on.
+/// The market mode: goods, years, events, endings, lands and talents, and the rules they rest on.
 /// </summary>
 public class MarketTests : GameTest
 {

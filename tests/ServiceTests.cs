@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Achievements, ad offers, saving, redeem codes, settings, guides, rating, channels, the SDK
-/// wrappers and tips (issue 6, jobs 15 to 24), then the rules they rest on.
+/// wrappers and tips, then the rules they rest on.
 /// </summary>
 public class ServiceTests : GameTest
 {
