@@ -15,7 +15,7 @@ public class AssassinItem : MonoBehaviour
     {
         ItemId = id;
         // Any stored value above zero counts as unlocked; a missing key reads as 0.
-        bool isUnLocked = PlayerPrefs.GetInt("Achievement" + id, 0) > 0 ? true : false;
+        bool isUnLocked = PlayerPrefs.GetInt("Achievement" + id, 0) > 0;
         string aName = Table<achievementData>.Find(ItemId).achievementName.Trim();
         if (isUnLocked)
         {

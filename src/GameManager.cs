@@ -30,7 +30,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void StartAssassinate(bool showTitle = false)
     {
-        GameObject go = Instantiate(Instance.newScene) as GameObject;
+        GameObject go = Instantiate(Instance.newScene);
         go.transform.SetAsFirstSibling();
         Instance.AssassinateRoot = go;
         go.GetComponentInChildren<PlayUIGroup>().gameObject.SetActive(showTitle);

@@ -54,40 +54,37 @@ public class RecordManager : MonoBehaviour
         int code = 1;
         // Wealth thresholds are strict and checked from the top down, so exactly 100000 still
         // gives code 1.
-        var D = GameManager.playerData;
-        if (D.totleMoney > (decimal)1000000000)
+        var playerData = GameManager.playerData;
+        if (playerData.totleMoney > 1000000000)
         {
             code = 5;
         }
-        else if (D.totleMoney > 95000000)
+        else if (playerData.totleMoney > 95000000)
         {
             code = 4;
         }
-        else if (D.totleMoney > 8000000)
+        else if (playerData.totleMoney > 8000000)
         {
             code = 3;
         }
-        else if (D.totleMoney > 100000)
+        else if (playerData.totleMoney > 100000)
         {
             code = 2;
         }
         maxGoldCode = Mathf.Max(maxGoldCode, code);
         CheckReord(1, maxGoldCode);
         //等级
-        int code2 = 1;
         // Level, reputation and rank map to code value + 1, so value 0 becomes code 1.
-        code2 = D.level + 1;
-        maxlevelCode = Mathf.Max(maxlevelCode, code2);
+        int levelCode = playerData.level + 1;
+        maxlevelCode = Mathf.Max(maxlevelCode, levelCode);
         CheckReord(2, maxlevelCode);
         //声望 声望 = 好评率，无情程度
-        int code3 = 1;
-        code3 = D.reputation+1;
-        maxreputationCode = Mathf.Max(code3, maxreputationCode);
+        int reputationCode = playerData.reputation+1;
+        maxreputationCode = Mathf.Max(reputationCode, maxreputationCode);
         CheckReord(3, maxreputationCode);
         //地位
-        int code4 = 1;
-        code4 = D.Official + 1;
-        maxofficialCode = Mathf.Max(maxofficialCode, code4);
+        int officialCode = playerData.Official + 1;
+        maxofficialCode = Mathf.Max(maxofficialCode, officialCode);
         CheckReord(4, maxofficialCode);
     }
     //检查单条成就是否解锁

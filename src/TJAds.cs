@@ -72,8 +72,7 @@ public static class TJAds
     {
         get
         {
-            var rp = Application.platform;
-            switch (rp)
+            switch (Application.platform)
             {
                 case RuntimePlatform.Android:
                     using (var clazz = new AndroidJavaClass("tj.ADS.ExApi"))

@@ -17,8 +17,7 @@ public static class TJApp
 
     public static void ShowToast(string msg)
     {
-        var rp = Application.platform;
-        switch (rp)
+        switch (Application.platform)
         {
             case RuntimePlatform.Android:
                 using (var clazz = new AndroidJavaClass("tj.tools.unity.AppHelper"))

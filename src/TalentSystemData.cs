@@ -16,8 +16,7 @@ public class TalentSystemData
     {
         foreach (var item in Table<TalentSystemTable>.values)
         {
-            Talent data = new Talent();
-            talent.Add(item.ID, data);
+            talent.Add(item.ID, new Talent());
         }
 
         talentPoint = 100;
@@ -29,14 +28,14 @@ public class TalentSystemData
     /// Table values hold one entry per level, separated by ':'; the current level picks the entry,
     /// and level 0 is used before talent data exists.
     /// </summary>
-    public static string GetValueByID(int levelID)
+    public static string GetValueByID(int talentID)
     {
         if (GameManager.talentData != null)
         {
-            int lv = GameManager.talentData.talent[levelID].Level;
-            return Table<TalentSystemTable>.Find(levelID).value.Split(':')[lv];
+            int lv = GameManager.talentData.talent[talentID].Level;
+            return Table<TalentSystemTable>.Find(talentID).value.Split(':')[lv];
         }
-        return Table<TalentSystemTable>.Find(levelID).value.Split(':')[0];
+        return Table<TalentSystemTable>.Find(talentID).value.Split(':')[0];
     }
 }
 
