@@ -56,20 +56,20 @@ public class BuyLandPanel : BasePanel
         // already held.
         if (GameManager.playerData.ownLands.Count == 0)
         {
-            if (GameManager.playerData.cashMoney >= (decimal)GameManager.playerData.landPrices[ID] * (decimal)Table<LandTable>.Find(ID).firstBuy)
+            if (GameManager.playerData.cashMoney >= (decimal)GameManager.playerData.landPrices[ID] * Table<LandTable>.Find(ID).firstBuy)
             {
                 // The deducted cost is rounded to a whole number with F0, while OwnLand stores the
                 // unrounded product.
                 decimal cost = decimal.Parse((GameManager.playerData.landPrices[ID] * Table<LandTable>.Find(ID).firstBuy).ToString("F0"));
                 GameManager.playerData.cashMoney -= cost;
                 UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney(true);
-                OwnLand ownland = new OwnLand(ID, (decimal)GameManager.playerData.landPrices[ID] * (decimal)Table<LandTable>.Find(ID).firstBuy, Table<LandTable>.Find(ID).firstBuy, GameManager.playerData.currentAge);
+                OwnLand ownland = new OwnLand(ID, (decimal)GameManager.playerData.landPrices[ID] * Table<LandTable>.Find(ID).firstBuy, Table<LandTable>.Find(ID).firstBuy, GameManager.playerData.currentAge);
                 GameManager.playerData.ownLands.Add(ID, ownland);
                 UIManager.ins.GetPanel<MainGamePanel>().InitLandItem();
                 UIManager.ins.GetPanel<MainGamePanel>().UpdateMoney(true);
                 AdManager.Event("territory", "", ""); //购入领地统计
             }
-            else if (GameManager.playerData.adCount >= 5)
+            else if (GameManager.playerData.adCount >= ADPanel.maxAdCount)
             {
                 GameTip.ShowTip("资金不足");
             }

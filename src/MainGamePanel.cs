@@ -255,13 +255,13 @@ public class MainGamePanel : BasePanel
         }
         else
         {
-            GameManager.talentData = (TalentSystemData)JsonConvert.DeserializeObject<TalentSystemData>(talentData);
+            GameManager.talentData = JsonConvert.DeserializeObject<TalentSystemData>(talentData);
         }
 
         string DataString = PlayerPrefs.GetString("GameData", "");
         if (!string.IsNullOrEmpty(DataString))
         {
-            GameManager.playerData = (PlayerData)JsonConvert.DeserializeObject<PlayerData>(DataString);
+            GameManager.playerData = JsonConvert.DeserializeObject<PlayerData>(DataString);
             
             // A save with no ownLands is treated as unusable and swapped for a fresh PlayerData,
             // but the record values below still load from PlayerPrefs.
@@ -363,10 +363,10 @@ public class MainGamePanel : BasePanel
                             {
                                 // The talent value with id 1013 is added to the amount: an amount
                                 // of 2 with a talent value of 1 buys 3.
-                                int _itemSpeSuccess = int.Parse(specialID[1]);
-                                int _ID = int.Parse(TalentSystemData.GetValueByID(1013));
-                                _itemSpeSuccess += _ID;
-                                GameManager.playerData.Buy(int.Parse(specialID[0]), 0, _itemSpeSuccess);
+                                int buyCount = int.Parse(specialID[1]);
+                                int talentBonus = int.Parse(TalentSystemData.GetValueByID(1013));
+                                buyCount += talentBonus;
+                                GameManager.playerData.Buy(int.Parse(specialID[0]), 0, buyCount);
                             }
                         }
                     }
@@ -500,10 +500,10 @@ public class MainGamePanel : BasePanel
 
         OfficialText.text = GameManager.playerData.Official.ToString();
 
-        adCount.text = $"免费加钱\n({GameManager.playerData.adCount}/5)";
+        adCount.text = $"免费加钱\n({GameManager.playerData.adCount}/{ADPanel.maxAdCount})";
 
         // The free-money button hides once five uses are reached.
-        adCount.transform.parent.gameObject.SetActive(!(GameManager.playerData.adCount == 5));
+        adCount.transform.parent.gameObject.SetActive(!(GameManager.playerData.adCount == ADPanel.maxAdCount));
 
         RecordManager.Instance.Check();
     }
