@@ -8,16 +8,16 @@ using UnityEngine.UI;
 /// </summary>
 public class AchieveGuid : MonoBehaviour
 {
-    public void OnEnter(bool istrue)
+    public void OnEnter(bool isSkill)
     {
-        isSkillGuid = istrue;
+        isSkillGuid = isSkill;
         if (!isSkillGuid)
         {
-            achieveObj = LevelManager.Instance.taskBtn.transform.gameObject;
+            highlightObj = LevelManager.Instance.taskBtn.transform.gameObject;
         }
         if (isSkillGuid)
         {
-            achieveObj = LevelManager.Instance.skillBtn.transform.gameObject;
+            highlightObj = LevelManager.Instance.skillBtn.transform.gameObject;
         }
         transform.SetAsLastSibling();
         transform.gameObject.SetActive(true);
@@ -53,15 +53,15 @@ public class AchieveGuid : MonoBehaviour
     {
         // An overriding Canvas at sorting order 2 draws the button above the overlay, and the
         // GraphicRaycaster lets the button still receive the tap.
-        achieveObj.AddComponent<Canvas>().overrideSorting = true;
-        achieveObj.AddComponent<GraphicRaycaster>();
-        achieveObj.GetComponent<Canvas>().sortingOrder = 2;
-        EventTriggerListener.GetListener(achieveObj).onPointerClick += CancelHightLight;
+        highlightObj.AddComponent<Canvas>().overrideSorting = true;
+        highlightObj.AddComponent<GraphicRaycaster>();
+        highlightObj.GetComponent<Canvas>().sortingOrder = 2;
+        EventTriggerListener.GetListener(highlightObj).onPointerClick += CancelHightLight;
         transform.SetAsLastSibling();
     }
 
     List<string> tips = new List<string> { "点击成就查看已解锁的成就", "点击技能按钮" };
-    GameObject achieveObj;
+    GameObject highlightObj;
     bool isSkillGuid;
 
     public Text tipsTxt;

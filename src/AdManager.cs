@@ -152,10 +152,10 @@ public class AdManager : MonoBehaviour
     bool IsCanComment()
     {
 
-        string[] stringTemp = commentTime.Split(',');
-        int recordYear = int.Parse(stringTemp[0]);
-        int recordMonth = int.Parse(stringTemp[1]);
-        int recordDay = int.Parse(stringTemp[2]);
+        string[] dateParts = commentTime.Split(',');
+        int recordYear = int.Parse(dateParts[0]);
+        int recordMonth = int.Parse(dateParts[1]);
+        int recordDay = int.Parse(dateParts[2]);
         if (DateTime.Now.Year > recordYear)
         {
             return true;

@@ -64,10 +64,10 @@ public class ArmyGroupController : MonoBehaviour
         // it is removed.
         if (_KillerMode)
         {
-            Vector3 vector = g_Target.transform.position;
-            vector.x -= 3f;
+            Vector3 spawnPosition = g_Target.transform.position;
+            spawnPosition.x -= 3f;
             //杀手模式
-            Instantiate(LevelManager.Instance.g_KillerController, vector, Quaternion.identity, GameManager.Instance.AssassinateRoot.transform);
+            Instantiate(LevelManager.Instance.g_KillerController, spawnPosition, Quaternion.identity, GameManager.Instance.AssassinateRoot.transform);
         }
 
         // The target is destroyed only after its position has been read.

@@ -94,10 +94,10 @@ public class BuyTipPanel : BasePanel
         slider.onValueChanged.RemoveAllListeners();
         slider.interactable = true;
         slider.value = 1f;
-        slider.onValueChanged.AddListener((float values) =>
+        slider.onValueChanged.AddListener((float value) =>
         {
             // Truncates toward zero, e.g. 7 items at 0.5 gives 3.
-            currentCount = (int)(maxCount * values);
+            currentCount = (int)(maxCount * value);
             ShowCount();
         });
     }

@@ -15,7 +15,7 @@ public class ColourBackground : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    public void Show(Color _Color, float _ChangeTime = 0.01f, float _LifeTime = 3.0f)
+    public void Show(Color _Color, float _AlphaStep = 0.01f, float _LifeTime = 3.0f)
     {
         if (_Color == Color.red)
         {
@@ -27,10 +27,10 @@ public class ColourBackground : MonoBehaviour
         _Color.a = 0;
         gameObject.SetActive(true);
         m_Image.color = _Color;
-        StartCoroutine(ShowFunction(_ChangeTime, _LifeTime));
+        StartCoroutine(ShowFunction(_AlphaStep, _LifeTime));
     }
 
-    IEnumerator ShowFunction(float _ChangeTime, float _LifeTime)
+    IEnumerator ShowFunction(float _AlphaStep, float _LifeTime)
     {
         Color curColor = m_Image.color;
 
@@ -44,7 +44,7 @@ public class ColourBackground : MonoBehaviour
             {
                 // The step is applied per frame, not per second: 0.1 reaches full alpha in 10
                 // frames.
-                curColor.a += _ChangeTime;
+                curColor.a += _AlphaStep;
                 m_Image.color = curColor;
                 yield return null;
             }
@@ -62,7 +62,7 @@ public class ColourBackground : MonoBehaviour
             }
             else
             {
-                curColor.a -= _ChangeTime;
+                curColor.a -= _AlphaStep;
                 m_Image.color = curColor;
                 yield return null;
             }

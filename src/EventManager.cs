@@ -39,21 +39,21 @@ public class EventManager : MonoBehaviour
         }
 
         totlereputationEvents = new Dictionary<int, BaseEvent>();
-        foreach (reputationEventData dailyEvent in Table<reputationEventData>.values)
+        foreach (reputationEventData reputationEvent in Table<reputationEventData>.values)
         {
-            totlereputationEvents.Add(dailyEvent.ID, new BaseEvent(dailyEvent));
+            totlereputationEvents.Add(reputationEvent.ID, new BaseEvent(reputationEvent));
         }
 
         totlelevelEvents = new Dictionary<int, BaseEvent>();
-        foreach (levelEventData dailyEvent in Table<levelEventData>.values)
+        foreach (levelEventData levelEvent in Table<levelEventData>.values)
         {
-            totlelevelEvents.Add(dailyEvent.ID, new BaseEvent(dailyEvent));
+            totlelevelEvents.Add(levelEvent.ID, new BaseEvent(levelEvent));
         }
 
         totleofficialEvents = new Dictionary<int, BaseEvent>();
-        foreach (officialEventData dailyEvent in Table<officialEventData>.values)
+        foreach (officialEventData officialEvent in Table<officialEventData>.values)
         {
-            totleofficialEvents.Add(dailyEvent.ID, new BaseEvent(dailyEvent));
+            totleofficialEvents.Add(officialEvent.ID, new BaseEvent(officialEvent));
         }
     }
 
@@ -98,71 +98,71 @@ public class EventManager : MonoBehaviour
 
     BaseEvent GetRandomReputationEvent()
     {
-        List<BaseEvent> baseEvent = new List<BaseEvent>();
+        List<BaseEvent> eligibleEvents = new List<BaseEvent>();
         foreach (var item in totlereputationEvents)
         {
             // Every event whose threshold has been reached is eligible, and all have equal odds.
             if (item.Value.limit <= GameManager.playerData.reputation)
             {
-                baseEvent.Add(item.Value);
+                eligibleEvents.Add(item.Value);
             }
         }
-        if (baseEvent.Count > 0)
+        if (eligibleEvents.Count > 0)
         {
-            return baseEvent[UnityEngine.Random.Range(0, baseEvent.Count)];
+            return eligibleEvents[UnityEngine.Random.Range(0, eligibleEvents.Count)];
         }
         return null;
     }
 
     BaseEvent GetRandomLevelEvent()
     {
-        List<BaseEvent> baseEvent = new List<BaseEvent>();
+        List<BaseEvent> eligibleEvents = new List<BaseEvent>();
         foreach (var item in totlelevelEvents)
         {
             if (item.Value.limit <= GameManager.playerData.level)
             {
-                baseEvent.Add(item.Value);
+                eligibleEvents.Add(item.Value);
             }
         }
-        if (baseEvent.Count > 0)
+        if (eligibleEvents.Count > 0)
         {
-            return baseEvent[UnityEngine.Random.Range(0, baseEvent.Count)];
+            return eligibleEvents[UnityEngine.Random.Range(0, eligibleEvents.Count)];
         }
         return null;
     }
 
     BaseEvent GetRandomOfficialEvent()
     {
-        List<BaseEvent> baseEvent = new List<BaseEvent>();
+        List<BaseEvent> eligibleEvents = new List<BaseEvent>();
         foreach (var item in totleofficialEvents)
         {
             if (item.Value.limit <= GameManager.playerData.Official)
             {
-                baseEvent.Add(item.Value);
+                eligibleEvents.Add(item.Value);
             }
         }
-        if (baseEvent.Count > 0)
+        if (eligibleEvents.Count > 0)
         {
-            return baseEvent[UnityEngine.Random.Range(0, baseEvent.Count)];
+            return eligibleEvents[UnityEngine.Random.Range(0, eligibleEvents.Count)];
         }
         return null;
     }
 
     BaseEvent GetRandomDailyEvent()
     {
-        List<BaseEvent> baseEvent = new List<BaseEvent>();
+        List<BaseEvent> eligibleEvents = new List<BaseEvent>();
         foreach (var item in totleDailyEvents)
         {
             // eventWeight is not used here, so every eligible daily event has equal odds.
             if (item.Value.reputationInterval <= GameManager.playerData.reputation)
             {
-                baseEvent.Add(item.Value);
+                eligibleEvents.Add(item.Value);
             }
         }
 
-        if (baseEvent.Count > 0)
+        if (eligibleEvents.Count > 0)
         {
-            return baseEvent[UnityEngine.Random.Range(0, baseEvent.Count)];
+            return eligibleEvents[UnityEngine.Random.Range(0, eligibleEvents.Count)];
         }
         // count grows only when no daily event qualifies. The reputation ad offer opens on the
         // 1st, 6th, 11th… such miss.

@@ -65,25 +65,25 @@ public class KillerController : MonoBehaviour
         // good.
         if (m_SyncMHandAngle != 0)
         {
-            Vector3 _temp = m_MHandTransform.eulerAngles;
-            _temp.z = m_SyncMHandAngle;
-            m_MHandTransform.eulerAngles = _temp;
+            Vector3 handAngles = m_MHandTransform.eulerAngles;
+            handAngles.z = m_SyncMHandAngle;
+            m_MHandTransform.eulerAngles = handAngles;
 
             return;
         }
 
-        float currentHealthPrecent = LevelManager.Instance.m_AttackSlider.value;
+        float attackSliderValue = LevelManager.Instance.m_AttackSlider.value;
 
         // Head sprite follows the attack slider: below 35, 35 to under 70, and 70 to 100.
-        if (currentHealthPrecent >= 0 && currentHealthPrecent < 35)
+        if (attackSliderValue >= 0 && attackSliderValue < 35)
         {
             m_HeadSpriteRenderer.sprite = m_HeadLevelSprites[0];
         }
-        else if (currentHealthPrecent >= 35 && currentHealthPrecent < 70)
+        else if (attackSliderValue >= 35 && attackSliderValue < 70)
         {
             m_HeadSpriteRenderer.sprite = m_HeadLevelSprites[1];
         }
-        else if (currentHealthPrecent >= 70 && currentHealthPrecent <= 100)
+        else if (attackSliderValue >= 70 && attackSliderValue <= 100)
         {
             m_HeadSpriteRenderer.sprite = m_HeadLevelSprites[2];
         }

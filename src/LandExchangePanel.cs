@@ -42,19 +42,19 @@ public class LandExchangePanel : BasePanel
             exchangeType.text = "卖出";
             CanExchangeNumber = GameManager.playerData.ownLands[ID].hold;
             // Talent 1014 is a percent bonus on the sale price. For example, 10 gives 1.1 × price.
-            float TaxRate = float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f;
+            float sellBonusRate = float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f;
             // Preview value is price × (1 + bonus) × held area, for example 100 × 1.1 × 50 =
             // 5,500. Profit is that value minus the total cost.
-            decimal sendMoney = (decimal)(GameManager.playerData.landPrices[ID] * (1 + TaxRate) * CanExchangeNumber); //卖出获利率
-            decimal preMachineGet = sendMoney - GameManager.playerData.ownLands[ID].cost;
-            if (preMachineGet > 0)
+            decimal sellMoney = (decimal)(GameManager.playerData.landPrices[ID] * (1 + sellBonusRate) * CanExchangeNumber); //卖出获利率
+            decimal profit = sellMoney - GameManager.playerData.ownLands[ID].cost;
+            if (profit > 0)
             {
-                tips.text = "卖出可盈利" + $"{preMachineGet:n0}" + "\n卖出可获得" + $"{sendMoney:n0}";
+                tips.text = "卖出可盈利" + $"{profit:n0}" + "\n卖出可获得" + $"{sellMoney:n0}";
             }
             else
             {
 
-                tips.text = "卖出可盈利" + (preMachineGet).ToString("F0") + "\n卖出可获得" + $"{sendMoney:n0}";
+                tips.text = "卖出可盈利" + (profit).ToString("F0") + "\n卖出可获得" + $"{sellMoney:n0}";
             }
 
             buyNumber.text = CanExchangeNumber.ToString();
@@ -76,8 +76,8 @@ public class LandExchangePanel : BasePanel
         {
             // The sale pays ExchangeNumber × price × (1 + talent 1014's bonus), as the preview shows,
             // rounded to a whole number.
-            decimal sendMoney = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1 + float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f)); //卖出获利
-            GameManager.playerData.cashMoney += decimal.Parse(sendMoney.ToString("F0"));
+            decimal sellMoney = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1 + float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f)); //卖出获利
+            GameManager.playerData.cashMoney += decimal.Parse(sellMoney.ToString("F0"));
             GameManager.playerData.ownLands[ID].hold -= ExchangeNumber;
             if (GameManager.playerData.ownLands[ID].hold <= 0)
             {
@@ -111,21 +111,21 @@ public class LandExchangePanel : BasePanel
         // gives 7.
         ExchangeNumber = (int)(CanExchangeNumber * value);
         buyNumber.text = ExchangeNumber.ToString();
-        float TaxRate = float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f;
-        decimal sendMoney = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1 + TaxRate));
+        float sellBonusRate = float.Parse(TalentSystemData.GetValueByID(1014)) * 0.01f;
+        decimal sellMoney = (decimal)(GameManager.playerData.landPrices[ID] * ExchangeNumber * (1 + sellBonusRate));
         // Subtracts a proportional share of the cost. When nothing is available, the whole amount
         // counts as profit, which avoids dividing by zero.
-        decimal preMachineGet = CanExchangeNumber > 0 ? sendMoney - GameManager.playerData.ownLands[ID].cost / CanExchangeNumber * ExchangeNumber : sendMoney;
+        decimal profit = CanExchangeNumber > 0 ? sellMoney - GameManager.playerData.ownLands[ID].cost / CanExchangeNumber * ExchangeNumber : sellMoney;
         if (OnSell)
         {
-            if (preMachineGet > 0)
+            if (profit > 0)
             {
-                tips.text = "卖出可盈利" + $"{preMachineGet:n0}" + "\n卖出可获得" + $"{sendMoney:n0}";
+                tips.text = "卖出可盈利" + $"{profit:n0}" + "\n卖出可获得" + $"{sellMoney:n0}";
             }
             else
             {
 
-                tips.text = "卖出可盈利" + (preMachineGet).ToString("F0") + "\n卖出可获得" + $"{sendMoney:n0}";
+                tips.text = "卖出可盈利" + (profit).ToString("F0") + "\n卖出可获得" + $"{sellMoney:n0}";
 
             }
         }

@@ -35,8 +35,8 @@ public class LandItem : MonoBehaviour
 
             sCost = GameManager.playerData.ownLands[ID].cost;
             sHold = GameManager.playerData.ownLands[ID].hold;
-            int mBuyAge = GameManager.playerData.ownLands[ID].buyAge;
-             int m_stAax= lData.startTax;
+            int buyAge = GameManager.playerData.ownLands[ID].buyAge;
+             int startTax= lData.startTax;
 
             //看不到创建
             CreateLandObj.SetActive(false);
@@ -45,7 +45,7 @@ public class LandItem : MonoBehaviour
 
             // Taxes start startTax years after purchase, e.g. bought at age 3 with startTax 2,
             // buy/sell opens at age 5.
-            if(GameManager.playerData.currentAge >= mBuyAge+m_stAax)
+            if(GameManager.playerData.currentAge >= buyAge+startTax)
             {
                 BuyAndSellObj.SetActive(true);
             }
@@ -54,7 +54,7 @@ public class LandItem : MonoBehaviour
                 ColdLandObj.SetActive(true);
                 // Years left until the land takes effect, e.g. age 4 with buyAge 3 and startTax 2
                 // shows 1.
-                coldTxt.text = "领地赴任时间" + "\n" + (mBuyAge + m_stAax - GameManager.playerData.currentAge) + "年";
+                coldTxt.text = "领地赴任时间" + "\n" + (buyAge + startTax - GameManager.playerData.currentAge) + "年";
             }
 
 

@@ -7,11 +7,11 @@ public class LockPosition : MonoBehaviour
 {
     private void LateUpdate()
     {
-        Vector3 _TempPosition = transform.position;
+        Vector3 position = transform.position;
 
         // -10 keeps the object in front of sprites at z 0 for the main camera.
-        _TempPosition.z = -10;
+        position.z = -10;
 
-        transform.position = _TempPosition;
+        transform.position = position;
     }
 }

@@ -37,12 +37,12 @@ public class NPCKingController : MonoBehaviour
         m_Animator.Play("Walk");
         // Out of 14 values: Walk 3, UpLook 2, Cough 2, FastLeftLook 3, LeftLook 4. During the
         // guide only 0 to 6 are drawn, so no left looks happen.
-        int _Value = Random.Range(0, 14);
+        int _AnimRoll = Random.Range(0, 14);
         if (LevelManager.Instance.guide == true)
         {
-            _Value = Random.Range(0, 7);
+            _AnimRoll = Random.Range(0, 7);
         }
-        switch (_Value)
+        switch (_AnimRoll)
         {
             case 0:
             case 1:

@@ -9,11 +9,11 @@ public class OwnLand
     public int hold;
     public int buyAge;
 
-    public OwnLand(int id, decimal price, int have, int currencyAge)
+    public OwnLand(int id, decimal price, int have, int currentAge)
     {
         this.landId = id;
         this.cost = price;
         this.hold = have;
-        this.buyAge = currencyAge;
+        this.buyAge = currentAge;
     }
 }

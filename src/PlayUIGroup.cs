@@ -96,21 +96,21 @@ public class PlayUIGroup : MonoBehaviour {
             return false;
         }
 
-        string str = codeStr.Substring(0, 5);
-        string strN = codeStr.Substring(5, 6);
-        Debug.Log(strN);
-        int num;
+        string prefix = codeStr.Substring(0, 5);
+        string tailText = codeStr.Substring(5, 6);
+        Debug.Log(tailText);
+        int tailNumber;
         // TryParse accepts a sign, so a tail like -00001 parses but fails the range check and
         // reaches the final invalid message.
-        if (!int.TryParse(strN, out num)) {
+        if (!int.TryParse(tailText, out tailNumber)) {
             ShowText("无效的兑换码");
             return false;
         }
 
-        num = int.Parse(strN);
-        if (str == "ACSGW") //技能点
+        tailNumber = int.Parse(tailText);
+        if (prefix == "ACSGW") //技能点
         {
-            if (num >= 1 && num <= 999999) {
+            if (tailNumber >= 1 && tailNumber <= 999999) {
                 // Each reward kind pays once. Any later code with the same prefix reports as
                 // expired.
                 if (redeemType[0] == "n") {
@@ -128,9 +128,9 @@ public class PlayUIGroup : MonoBehaviour {
                 }
             }
         }
-        else if (str == "BCSGW") //资金
+        else if (prefix == "BCSGW") //资金
         {
-            if (num >= 1 && num <= 999999) {
+            if (tailNumber >= 1 && tailNumber <= 999999) {
                 if (redeemType[1] == "p") {
                     redeemRewardType = 1;
                     ShowText("恭喜获得50000起始资金");
@@ -146,9 +146,9 @@ public class PlayUIGroup : MonoBehaviour {
                 }
             }
         }
-        else if (str == "CCSGW") //成就+资金
+        else if (prefix == "CCSGW") //成就+资金
         {
-            if (num >= 1 && num <= 999999) {
+            if (tailNumber >= 1 && tailNumber <= 999999) {
                 if (redeemType[2] == "c") {
                     redeemRewardType = 1;
                     ShowText("恭喜获得与世无争成就、200000起始资金");

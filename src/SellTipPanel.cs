@@ -99,10 +99,10 @@ public class SellTipPanel : BasePanel
 
         // Clearing old listeners stops earlier items' closures from also updating the texts.
         slider.onValueChanged.RemoveAllListeners();
-        slider.onValueChanged.AddListener((float values) =>
+        slider.onValueChanged.AddListener((float value) =>
         {
             // Truncates toward zero, e.g. 7 items at 0.5 gives 3; values near 0 allow selling 0.
-            currentCount = (int)(maxCount * values);
+            currentCount = (int)(maxCount * value);
             currentText.text = currentCount.ToString();
             sellText.text = "卖出可获得" + string.Format("{0:n0}", currentCount * sellPrice);
             sellOwnText.text = "卖出可盈利" + string.Format("{0:n0}", currentCount * (sellPrice - price));

@@ -37,11 +37,11 @@ public class TalentTipsPanel : BasePanel
             // the next one.
             needPoint = int.Parse(data.depletion.Split(':')[lv]);
             number.text = needPoint.ToString();
-            string[] tips = data.value.Split(':');
+            string[] levelValues = data.value.Split(':');
             //还没到满级
             if (lv < data.maxLevel - 1)
             {
-                tips1.text = string.Format(data.desc, "\n"+string.Format("{0:n0}", float.Parse(tips[lv])) + "->" + string.Format("{0:n0}", float.Parse(tips[lv + 1])));
+                tips1.text = string.Format(data.desc, "\n"+string.Format("{0:n0}", float.Parse(levelValues[lv])) + "->" + string.Format("{0:n0}", float.Parse(levelValues[lv + 1])));
                 okObj.SetActive(true);
             }
             else

@@ -21,20 +21,20 @@ public class TaskItem : MonoBehaviour
         bool isEnable = PlayerPrefs.GetInt("Achievement" + id,0) > 0;
         // Icon, background and title sprites all come from the trimmed name with suffix _A, _D or
         // _T.
-        string achiNameIndex = Table<achievementData>.Find(ItemId).achievementName.Trim();
+        string achiName = Table<achievementData>.Find(ItemId).achievementName.Trim();
         if (isEnable)
         {
-            Icon.sprite = Resources.Load<Sprite>("achievement/" + achiNameIndex + "_A");
+            Icon.sprite = Resources.Load<Sprite>("achievement/" + achiName + "_A");
             bg.sprite = bgSprite;
         }
         else
         {
-            Icon.sprite = Resources.Load<Sprite>("achievement/" + achiNameIndex + "_D");
+            Icon.sprite = Resources.Load<Sprite>("achievement/" + achiName + "_D");
         }
         Icon.SetNativeSize();
         //名字
         
-            achievementName.sprite = Resources.Load<Sprite>("achievement/" + achiNameIndex + "_T");
+            achievementName.sprite = Resources.Load<Sprite>("achievement/" + achiName + "_T");
             achievementName.SetNativeSize();
        
         

@@ -46,7 +46,7 @@ public class TaskPanel : BasePanel
     }
     void Init()
     {
-        int index = 0;
+        int unlockedCount = 0;
         foreach (var item in Table<achievementData>.values)
         {
           GameObject go=GameObject.Instantiate(taskItem);
@@ -58,11 +58,11 @@ public class TaskPanel : BasePanel
             go.SetActive(true);
             if (PlayerPrefs.GetInt("Achievement" + item.ID,0) > 0)
             {
-                index++;
+                unlockedCount++;
             }
         }
         // Shows earned over total, e.g. 3/20.
-        achieveNum.text = string.Format("{0}/{1}", index, Table<achievementData>.values.Count);
+        achieveNum.text = string.Format("{0}/{1}", unlockedCount, Table<achievementData>.values.Count);
     }
 
     public void ShowInfo(string tipsInfo)

@@ -8,9 +8,9 @@ public class GameTip
     /// <summary>
     /// Sets the text before OnEnter, so the panel shows the new message when it opens.
     /// </summary>
-    public static void ShowTip(string text1)
+    public static void ShowTip(string text)
     {
-        UIManager.ins.GetPanel<TipPanel>().descTip.text = text1;
+        UIManager.ins.GetPanel<TipPanel>().descTip.text = text;
         UIManager.ins.GetPanel<TipPanel>().OnEnter();
     }
 }
